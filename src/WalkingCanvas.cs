@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WalkingCanvas : MonoBehaviour {
+	public Text LeftTime;
+	public GameObject ScrollBg;
+	
+	// Update is called once per frame
+	void Update () {
+		// An empty WalkingEndDate means no walk is running.
+		if(MUser.Instance.Data.WalkingEndDate != string.Empty){
+			DateTime endDate = DateTime.Parse (MUser.Instance.Data.WalkingEndDate);
+			TimeSpan LestTime = endDate - DateTime.Now;
+
+			// Hours excludes whole days, so 25 hours left shows as 01.
+			string hour = string.Format("{0:D2}",LestTime.Hours);
+			string min = string.Format("{0:D2}",LestTime.Minutes);
+			string sec = string.Format("{0:D2}",LestTime.Seconds);
+			string text = hour + ":" + min + ":" + sec;
+			// A negative Seconds component is taken as the end time having passed, and the
+			// placeholder is shown instead.
+			if (LestTime.Seconds < 0) {
+				LeftTime.text = "00:00.00";
+			} else {
+				LeftTime.text = text;
+			}
+
+		}else{
+			LeftTime.text = "00:00.00";
+		}
+		
+	}
+
+	/// <summary>
+	/// Starts or stops the background scroll by enabling the ImageUVScroll component on ScrollBg.
+	/// </summary>
+	public void ScrollBgPlay(){
+		ScrollBg.GetComponent<ImageUVScroll>().enabled = true;
+	}
+	public void ScrollBgStop(){
+		ScrollBg.GetComponent<ImageUVScroll>().enabled = false;
+	}
+}
