@@ -1,0 +1,8 @@
+
+public enum BGM_Type {
+    TITLE,
+    ROOM,
+    OPTION,
+    SHOP,
+    WALKING
+}

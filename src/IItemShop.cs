@@ -1,0 +1,4 @@
+
+public interface IItemShop {
+    void Select (Item item);
+}

@@ -1,0 +1,4 @@
+
+public interface IItemTool {
+    void Select (Item item);
+}
