@@ -47,10 +47,10 @@ static class Play {
     public static int DialogState => Engine.Find("MEvent/DialogOb").GetComponent<AnimController>().State;
     public static float Volume (SoundController.TYPE type) => MSound.Instance.Controllers[(int)type].GetComponent<AudioSource>().volume;
 
-    /// <summary>Closes the event dialog and waits until MEvent watches again.</summary>
+    /// <summary>Closes the event dialog and waits until MEvent has shown the next one, if any.</summary>
     public static void CloseDialog () {
         Tap("MEvent", "DialogOFF");
-        Frames(6);
+        Frames(8);
     }
 
     /// <summary>What the game logged while the action ran.</summary>
