@@ -17,6 +17,15 @@ public class MainBase : MonoBehaviour {
     protected virtual void Update () {
     }
 
+    /// <summary>
+    /// Moves on to the phase next once the scene window's open animation has settled.
+    /// </summary>
+    protected void WaitWindow (int next) {
+        if(SingletonMonoBehaviour<MScene>.Instance.gameObject.GetComponent<AnimBase>().isStateIdle()){
+            SetPhase(next);
+        }
+    }
+
     public virtual bool isEventBlock () {
         return false;
     }

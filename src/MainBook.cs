@@ -26,11 +26,7 @@ public class MainBook : MainBase {
                 SetPhase((int)PH.WINDOW_WAIT);
                 break;
             case (int)PH.WINDOW_WAIT:
-                if(SingletonMonoBehaviour<MScene>.Instance.gameObject.GetComponent<AnimBase>().isStateIdle()){
-                    SetPhase((int)PH.WAIT_INPUT);
-                }
-                break;
-            case (int)PH.WAIT_INPUT:
+                WaitWindow((int)PH.WAIT_INPUT);
                 break;
         }
     }
