@@ -69,6 +69,7 @@ static void Show()
         if (o.GetComponent<InputField>() is InputField input) shown += $" input \"{input.text}\"";
         if (o.GetComponent<Slider>() is Slider slider) shown += $" slider {slider.value}";
         if (o.GetComponent<Image>() is Image image) shown += $" image {image.sprite?.name}{(image.enabled ? "" : " (hidden)")}";
+        if (o.GetComponent<AudioSource>() is AudioSource sound) shown += $" sound {sound.clip?.name} volume {sound.volume}";
         if (o.GetComponent<AnimBase>() is AnimBase anim) shown += $" anim {anim.State}{(anim.isStateIdle() ? "" : " playing")}";
         Console.WriteLine("  " + Engine.PathOf(o) + shown);
     }
