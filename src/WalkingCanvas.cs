@@ -18,9 +18,8 @@ public class WalkingCanvas : MonoBehaviour {
 			string min = string.Format("{0:D2}",LestTime.Minutes);
 			string sec = string.Format("{0:D2}",LestTime.Seconds);
 			string text = hour + ":" + min + ":" + sec;
-			// A negative Seconds component is taken as the end time having passed, and the
-			// placeholder is shown instead.
-			if (LestTime.Seconds < 0) {
+			// Once the end time has passed, the placeholder is shown instead.
+			if (LestTime < TimeSpan.Zero) {
 				LeftTime.text = "00:00.00";
 			} else {
 				LeftTime.text = text;

@@ -41,6 +41,11 @@ public class RoomTests {
         Play.Tap("Main", "QuitMenuON");
         Assert.Equal((int)Global.WALKING_DIALOG.QUIT, Engine.Find("dialog").GetComponent<AnimController>().State);
         Assert.True(Play.MainScript<MainWalking>().isEventBlock());
+        string endDate = Play.User.WalkingEndDate;
+        Play.User.WalkingEndDate = DateTime.Now.AddMinutes(-1).ToString("o");
+        Play.Frames(1);
+        Assert.Equal("00:00.00", Play.Text("canvas/LeftTime"));
+        Play.User.WalkingEndDate = endDate;
         Play.Tap("Main", "QuitMenuOFF");
         Assert.Equal((int)Global.WALKING_DIALOG.NOMAL, Engine.Find("dialog").GetComponent<AnimController>().State);
         Play.Tap("Main", "WalkingQuit");
