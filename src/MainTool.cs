@@ -87,11 +87,12 @@ public class MainTool : MainBase,IItemTool {
         SetPhase((int)PH.INFO);
         SelectItem = item;
 
-        // Picking the room that is already in use does nothing, and the phase is left as INFO.
+        // Picking the room that is already in use does nothing, and the phase goes back to WAIT_INPUT.
         if(item.Type == Item.TYPE.ROOM)
         {
             if(SingletonMonoBehaviour<MUser>.Instance.Data.RoomName == item.Name)
             {
+                SetPhase((int)PH.WAIT_INPUT);
                 return;
             }
             string itemtext = item.Name + "に模様替えしますか？";
