@@ -26,15 +26,16 @@ public class SaveCameraRoll : MonoBehaviour {
 		Debug.Log("MediaDirWriteFileProcess");
 
 		if (Application.platform != RuntimePlatform.Android) {
-			yield return null;
+			yield break;
 		}
 		using (var jcEnvironment = new AndroidJavaClass ("android.os.Environment")) {
 			using (var joPublicDir = jcEnvironment.CallStatic<AndroidJavaObject> ("getExternalStoragePublicDirectory", jcEnvironment.GetStatic<string> ("DIRECTORY_DCIM"))) {
 				
 				string outputPath = joPublicDir.Call<string>("toString");
 				Debug.Log("MediaDir:" + outputPath);
-				// The PNG goes into DCIM/100ANDRO so gallery apps list it.
+				// The PNG goes into DCIM/100ANDRO, made where the device lacks it, so gallery apps list it.
 				outputPath += "/100ANDRO/" + filename;
+				Directory.CreateDirectory (Path.GetDirectoryName (outputPath));
 				File.WriteAllBytes (outputPath, bytes);
 				yield return new WaitForEndOfFrame();
 				// The loop waits until the file is visible before asking the media scanner to

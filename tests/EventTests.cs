@@ -100,6 +100,11 @@ public class EventTests {
     public void WallpaperNearestTheScreenIsSavedAndScanned () {
         Play.Start();
         Play.Go(Global.SCENE.SETTING);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        try { Play.Tap("Main", "GetWallPaper"); Play.Frames(3); }
+        finally { Application.platform = RuntimePlatform.Android; }
+        Assert.Equal("", Play.Dialog);
+
         string log = Play.Log(() => { Play.Tap("Main", "GetWallPaper"); Play.Frames(3); });
         string file = Directory.GetFiles(Play.Dir + "/sdcard/DCIM/100ANDRO").Single();
         byte[] png = File.ReadAllBytes(file);

@@ -1,5 +1,6 @@
 // Stand-in for the phone's Android side (AndroidJavaClass/AndroidJavaObject): answers just the calls the game
-// makes for saving a picture. External storage is a folder sdcard/ under persistentDataPath.
+// makes for saving a picture, and only on Android. External storage is a folder sdcard/ under persistentDataPath,
+// holding the camera folder DCIM.
 using System;
 using System.IO;
 
@@ -12,6 +13,7 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
+            if (Application.platform != RuntimePlatform.Android) throw new NotSupportedException("AndroidJavaObject is only supported on Android");
             this.className = className;
             value = args.Length > 0 ? args[0] as string : null;
         }
@@ -31,7 +33,7 @@ namespace UnityEngine
                     return "DCIM";
                 case "android.os.Environment.getExternalStoragePublicDirectory":
                     string dir = Path.Combine(Sdcard, (string)args[0]);
-                    Directory.CreateDirectory(Path.Combine(dir, "100ANDRO"));
+                    Directory.CreateDirectory(dir);
                     return new AndroidJavaObject("java.io.File", dir);
                 case "android.os.Environment.getExternalStorageDirectory":
                     return new AndroidJavaObject("java.io.File", Sdcard);

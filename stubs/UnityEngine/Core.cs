@@ -62,8 +62,8 @@ namespace UnityEngine
     {
         /// <summary>Set by the host.</summary>
         public static string persistentDataPath { get; set; } = "save";
-        /// <summary>The stand-in plays an Android phone.</summary>
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        /// <summary>The stand-in plays an Android phone unless a test sets another platform.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         /// <summary>No browser here: the address is logged.</summary>
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
