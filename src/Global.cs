@@ -81,7 +81,7 @@ public class Global {
     }
 
     public const int LevelMax = 99;
-    public const int GokigenDownInervalMinNormal = 30;
+    public const int GokigenDownIntervalMinNormal = 30;
     public const int PresentCompOffset = 2;
     public const int ReqLoginMedal = 7;
     public const int ReqFeedMedal = 30;

@@ -27,7 +27,7 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
     public bool bDron;
     public bool bLevelUp;
     private int LastStamp = -1;
-    private string FirstContactFrendName;
+    private string FirstContactFriendName;
     private bool bFriendGet;
     public Texture2D[] Wallpapers;
     public SaveCameraRoll CameraRoll;
@@ -437,7 +437,7 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
 
     public void FirstContactReq(string name)
     {
-        FirstContactFrendName = name;
+        FirstContactFriendName = name;
         bFriendGet = true;
     }
 
@@ -446,7 +446,7 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
         if(bFriendGet)
         {
             bFriendGet = false;
-            Dialog.FriendON(FirstContactFrendName);
+            Dialog.FriendON(FirstContactFriendName);
             return true;
         }
         return false;

@@ -148,8 +148,8 @@ public class MUser : SingletonMonoBehaviour<MUser> {
 
 		System.TimeSpan diff = System.DateTime.Now - System.DateTime.Parse (data.LastGokigenUpdateDate);  
 		int passMin = (int)diff.TotalMinutes;
-		int upInverval = Global.GokigenDownInervalMinNormal;
-		int gokigenDown = passMin / upInverval;
+		int downInterval = Global.GokigenDownIntervalMinNormal;
+		int gokigenDown = passMin / downInterval;
 		if (gokigenDown > 0) {
 			data.SetGokigen (data.Gokigen - gokigenDown);
 			data.LastGokigenUpdateDate = DateTime.Now.ToString ();

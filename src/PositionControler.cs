@@ -64,19 +64,19 @@ public class PositionControler : MonoBehaviour {
 	}		
 		
 	public void Move(Vector3 pos, Vector3 scale, float time){
-		SetPositiorn (pos, time);
+		SetPosition (pos, time);
 		SetScale (scale, time);
 	}
 
 	public void Move(Vector3 pos, Vector3 scale, float time, int anim){
-		SetPositiorn (pos, time);
+		SetPosition (pos, time);
 		SetScale (scale, time);
 	}
 
 	/// <summary>
 	/// The move starts from the current position and lasts time seconds.
 	/// </summary>
-	public void SetPositiorn(Vector3 pos, float time){
+	public void SetPosition(Vector3 pos, float time){
 		SyncTimePos = time;
 		SyncStartPos = this.gameObject.transform.position;
 		TargetPos = pos;

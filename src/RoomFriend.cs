@@ -13,6 +13,6 @@ public class RoomFriend : PositionControler {
     public void Appear (int type) {
         GetComponent<Text>().text = SingletonMonoBehaviour<MItem>.Instance.Friend[type].Name;
         transform.position = DoorPos;
-        SetPositiorn(RoomPos, MoveTime);
+        SetPosition(RoomPos, MoveTime);
     }
 }

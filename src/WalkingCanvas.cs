@@ -11,15 +11,15 @@ public class WalkingCanvas : MonoBehaviour {
 		// An empty WalkingEndDate means no walk is running.
 		if(MUser.Instance.Data.WalkingEndDate != string.Empty){
 			DateTime endDate = DateTime.Parse (MUser.Instance.Data.WalkingEndDate);
-			TimeSpan LestTime = endDate - DateTime.Now;
+			TimeSpan restTime = endDate - DateTime.Now;
 
 			// Hours excludes whole days, so 25 hours left shows as 01.
-			string hour = string.Format("{0:D2}",LestTime.Hours);
-			string min = string.Format("{0:D2}",LestTime.Minutes);
-			string sec = string.Format("{0:D2}",LestTime.Seconds);
+			string hour = string.Format("{0:D2}",restTime.Hours);
+			string min = string.Format("{0:D2}",restTime.Minutes);
+			string sec = string.Format("{0:D2}",restTime.Seconds);
 			string text = hour + ":" + min + ":" + sec;
 			// Once the end time has passed, the placeholder is shown instead.
-			if (LestTime < TimeSpan.Zero) {
+			if (restTime < TimeSpan.Zero) {
 				LeftTime.text = "00:00.00";
 			} else {
 				LeftTime.text = text;
