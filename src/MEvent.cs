@@ -296,7 +296,7 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
     /************/
     bool MonitorMedal()
     {
-        // Only one new medal is shown per call. The all-complete dialog comes after medal 6 is
+        // Only one new medal is shown per call. The all-complete dialog comes after the MEDAL medal is
         // shown, on a later check.
         bool[] MedalCompData = SingletonMonoBehaviour<MUser>.Instance.Data.Medal;
         for(int i = 0; i < MedalCompData.Length;i++)
@@ -307,7 +307,7 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
             if(MedalReq(i))
             {
                 SingletonMonoBehaviour<MUser>.Instance.Data.Medal[i] = true;
-                if(i == 6){bAllComp = true;}
+                if(i == (int)Global.MEDAL.MEDAL){bAllComp = true;}
                 
                 Dialog.MedalON(SingletonMonoBehaviour<MItem>.Instance.Medal[i]);
                 return true;

@@ -37,7 +37,7 @@ public class MainSetting : MainBase {
 
     public void OpenWebLink()
     {
-        SingletonMonoBehaviour<MWebLink>.Instance.BrowserOpen(0);
+        SingletonMonoBehaviour<MWebLink>.Instance.BrowserOpen((int)MWebLink.URL.LINE_STAMP);
     }
 
     /// <summary>

@@ -116,9 +116,9 @@ public class MainShop : MainBase, IItemShop {
     }
 
     /// <summary>
-    /// Returns a friend index. 4 is the default. 5 and 6 each take a 10% roll and need the matching
-    /// special junk, and 6 also needs level 40 and Gokigen exactly 10. Below level 20 the result is
-    /// always 4.
+    /// Returns a friend index. TANUKI is the default. KITSUNE and FUKUROU each take a 10% roll and
+    /// need the matching special junk, and FUKUROU also needs level 40 and Gokigen exactly 10. Below
+    /// level 20 the result is always TANUKI.
     /// </summary>
     public int ChooseFriend()
     {
@@ -129,16 +129,16 @@ public class MainShop : MainBase, IItemShop {
         {
             if(_Data.SpecialJunk[0] && MathUtil.Chance(0.1f))
             {
-                return 5;
+                return (int)Global.FRIEND.KITSUNE;
             }
             int gokigen = SingletonMonoBehaviour<MUser>.Instance.Data.Gokigen;
             if(level >= 40 && gokigen == 10 && MathUtil.Chance(0.1f) && _Data.SpecialJunk[1])
             {
-                return 6;
+                return (int)Global.FRIEND.FUKUROU;
             }
         }
 
-        return 4;
+        return (int)Global.FRIEND.TANUKI;
     }
 
     public void WelcomeDone()

@@ -55,7 +55,7 @@ public class MainTitle : MainBase {
 
     public void OpenWebLink()
     {
-    	SingletonMonoBehaviour<MWebLink>.Instance.BrowserOpen(0);
+    	SingletonMonoBehaviour<MWebLink>.Instance.BrowserOpen((int)MWebLink.URL.LINE_STAMP);
     }
 
     public override bool isEventBlock()

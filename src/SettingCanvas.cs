@@ -9,8 +9,8 @@ public class SettingCanvas : MonoBehaviour {
 
 		UserData data = MUser.Instance.Data;
 
-		// The wallpaper button appears only once Medal[6] is earned.
-		if (false == data.Medal[6]) {
+		// The wallpaper button appears only once the MEDAL medal is earned.
+		if (false == data.Medal[(int)Global.MEDAL.MEDAL]) {
 			WallpaperButton.SetActive (false);
 		} else {
 			WallpaperButton.SetActive (true);

@@ -27,7 +27,7 @@ public class SettingTests {
         Play.Tap("BGMON", "OnClick");
         Assert.Equal((1f, 0f), (Play.Volume(SoundController.TYPE.BGM), Play.Volume(SoundController.TYPE.SE)));
 
-        Play.User.Medal[6] = true;
+        Play.User.Medal[(int)Global.MEDAL.MEDAL] = true;
         Play.Go(Global.SCENE.SETTING);
         Assert.NotNull(Engine.Find("SettingCanvas/WallpaperButton"));
         Assert.True(Marked("groupSE", 1) && !Marked("groupSE", 0));
