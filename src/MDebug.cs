@@ -30,9 +30,9 @@ public class MDebug : SingletonMonoBehaviour<MDebug>{
 
 
     public void SyncParameter(){
-    	sliderLevel.value = (float)SingletonMonoBehaviour<MUser>.Instance.Data.Level;
-		sliderKirakira.value = (float)SingletonMonoBehaviour<MUser>.Instance.Data.Kirakira;
-    	sliderGokigen.value = (float)SingletonMonoBehaviour<MUser>.Instance.Data.Gokigen;
+    	sliderLevel.value = SingletonMonoBehaviour<MUser>.Instance.Data.Level;
+		sliderKirakira.value = SingletonMonoBehaviour<MUser>.Instance.Data.Kirakira;
+    	sliderGokigen.value = SingletonMonoBehaviour<MUser>.Instance.Data.Gokigen;
     }
 
     public void SetLevel(){

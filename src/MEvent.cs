@@ -465,13 +465,13 @@ public class MEvent : SingletonMonoBehaviour<MEvent>{
     /// screen gives 0.5625, so a 9:16 image is chosen over a 3:4 one (0.75).
     /// </summary>
     public void GetWallPaper(){
-        float deviceWidth = (float)Screen.width;
-        float deviceHeight = (float)Screen.height;
+        float deviceWidth = Screen.width;
+        float deviceHeight = Screen.height;
         float deviceSize = deviceWidth / deviceHeight;
 
         float[] wallpaperSizes = new float[Wallpapers.Length];
         for(int i = 0;i < Wallpapers.Length;i++){
-            wallpaperSizes[i] = (float)Wallpapers[i].width / (float)Wallpapers[i].height;
+            wallpaperSizes[i] = (float)Wallpapers[i].width / Wallpapers[i].height;
         }
 
         float minSize = Mathf.Infinity;

@@ -84,9 +84,7 @@ public class MUser : SingletonMonoBehaviour<MUser> {
 
 	private string GetDataPath()
 	{
-		string path = string.Empty;
-		path = Application.persistentDataPath + "/" + this.DataPath;
-		return path;
+		return Application.persistentDataPath + "/" + this.DataPath;
 	}
 
 	/// <summary>

@@ -131,8 +131,7 @@ public class MainShop : MainBase, IItemShop {
             {
                 return (int)Global.FRIEND.KITSUNE;
             }
-            int gokigen = SingletonMonoBehaviour<MUser>.Instance.Data.Gokigen;
-            if(level >= 40 && gokigen == 10 && MathUtil.Chance(0.1f) && _Data.SpecialJunk[1])
+            if(level >= 40 && _Data.Gokigen == 10 && MathUtil.Chance(0.1f) && _Data.SpecialJunk[1])
             {
                 return (int)Global.FRIEND.FUKUROU;
             }

@@ -25,7 +25,6 @@ public class MainTool : MainBase,IItemTool {
 	
 	// Update is called once per frame
 	protected override void Update () {
-        UserData _User = SingletonMonoBehaviour<MUser>.Instance.Data;  
         switch(Phase){
             case (int)PH.INITIALIZE:
                 PrepareItems();

@@ -31,7 +31,6 @@ public class MainWalking : MainBase {
 	
 	// Update is called once per frame
 	protected override void Update () {
-        UserData _User = SingletonMonoBehaviour<MUser>.Instance.Data;
 	    switch(Phase){
             case (int)PH.INITIALIZE:
                 SingletonMonoBehaviour<MSound>.Instance.PlayBGM(BGM_Type.WALKING);

@@ -40,8 +40,7 @@ public class PositionControler : MonoBehaviour {
 				SyncTimerPos = 0;
 				bSyncPos = false;
 			}else{
-				Vector3 Diff = Vector3.Lerp( SyncStartPos, TargetPos, SyncTimerPos / SyncTimePos );
-				this.gameObject.transform.position = Diff;
+				this.gameObject.transform.position = Vector3.Lerp( SyncStartPos, TargetPos, SyncTimerPos / SyncTimePos );
 				// The timer advances after the position is applied, so the first frame uses a
 				// ratio of 0.
 				SyncTimerPos += Time.deltaTime;
@@ -56,8 +55,7 @@ public class PositionControler : MonoBehaviour {
 				SyncTimerScale = 0;
 				bSyncScale = false;
 			}else{
-				Vector3 Diff = Vector3.Lerp( SyncStartScale, TargetScale, SyncTimerScale / SyncTimeScale );
-				this.transform.localScale = Diff;
+				this.transform.localScale = Vector3.Lerp( SyncStartScale, TargetScale, SyncTimerScale / SyncTimeScale );
 				SyncTimerScale += Time.deltaTime;
 			}
 		}

@@ -119,10 +119,8 @@ public class UserData{
 		LastTsutaeruDate = AdBonusD;
 		LastLoginCountDate = AdBonusD;
 
-		System.DateTime gdt = System.DateTime.Now;
-		string gd = gdt.ToString ();
 		// Set to now so mood does not decay on the first run.
-		LastGokigenUpdateDate = gd;
+		LastGokigenUpdateDate = System.DateTime.Now.ToString ();
 
 		WalkingMode = 0;
 		WalkingEndDate = string.Empty;
